@@ -406,8 +406,8 @@ public class GamePanel: UIBase
             if (m_iBuyLevel != iLevel)
             {
                 PlayerData.Instance.pBuyPlaneCount = 0;
-                // Loads with the previous m_iBuyLevel, which is only updated to iLevel below.
-                m_buyMechaImage.texture = Resources.Load<Texture2D>("UIImage/feiji" + m_iBuyLevel);
+                // Loads the picture of the new buy level.
+                m_buyMechaImage.texture = Resources.Load<Texture2D>("UIImage/feiji" + iLevel);
             }
 
             if (iLevel == 1)
@@ -421,7 +421,7 @@ public class GamePanel: UIBase
                 // Higher levels start from 1500 scaled by 3.1 per step above level 2 (levels 2 and
                 // 3 both give step 0 or above), then add a count-based surcharge grown by 1.17
                 // from that base.
-                int _iLevel = m_iBuyLevel - 2;
+                int _iLevel = iLevel - 2;
                 if (_iLevel <= 0)
                 {
                     _iLevel = 0;

@@ -47,7 +47,7 @@ public class LoadingPanel : UIBase
         {
             m_zgObj.SetActive(true);
             List<string> lst = new List<string>() {"MainPanel","GamePanel","UnlockPanel","CareerPanel" ,
-                "RecyclePanel","GuidePanel","GetMoneyPanel","SignInPanel","SettingPanel","ShopPanel","OffLinePanel","TipPanel"};
+                "RecyclePanel","GuidePanel","GetMoneyPanel","SignInPanel","SettingPanel","ShopPanel","OffLinePanel","TipPanel","ExitPanel","AdvBGPanel"};
             StartCoroutine(UIManage.Instance.ILoadResPanel(lst));
         }
         else

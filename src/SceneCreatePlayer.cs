@@ -21,6 +21,11 @@ public class SceneCreatePlayer : MonoBehaviour
 	// 摄像机
 	private Camera m_camera;
 
+	/// <summary>
+	/// The fighter held by the finger, null when none is dragged.
+	/// </summary>
+	private PlayerCompound m_dragPlayer;
+
 	#endregion
 
 	#region private function
@@ -90,6 +95,45 @@ public class SceneCreatePlayer : MonoBehaviour
         else
         {
 			PlayerCreateMgr.Instance.SetHandAtkData(false, Vector3.zero);
+		}
+
+		DragPlayer();
+	}
+
+	/// <summary>
+	/// A press on a fighter picks it up, the held finger moves it over the ground and the release
+	/// drops it, where PlayerCompound checks for a slot, a merge or the recycle point. It works while
+	/// the game is stopped, since tutorial steps 1 and 2 ask for drags then.
+	/// </summary>
+	void DragPlayer()
+	{
+		Ray ray = m_camera.ScreenPointToRay(Input.mousePosition);
+		RaycastHit hit;
+
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, float.MaxValue, LayerMask.GetMask("Player")))
+		{
+			m_dragPlayer = hit.transform.GetComponent<PlayerCompound>();
+			m_dragPlayer.OnDragStart();
+		}
+
+		if (m_dragPlayer == null)
+		{
+			return;
+		}
+
+		if (Input.GetMouseButton(0))
+		{
+			float fEnter;
+			if (new Plane(Vector3.up, m_dragPlayer.transform.position).Raycast(ray, out fEnter))
+			{
+				m_dragPlayer.transform.position = ray.GetPoint(fEnter);
+			}
+			m_dragPlayer.OnDrag();
+		}
+		else
+		{
+			m_dragPlayer.OnDragEnd();
+			m_dragPlayer = null;
 		}
 	}
 

@@ -79,7 +79,7 @@ public class UIButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, I
             case AudioType.Button:
                 // The global prefix is needed because the nested AudioType enum hides the global
                 // one here.
-                ZALTARIOAudioManager.Instance.PlayAudio("button", false, true, global::AudioType.Sound);
+                SEHAudioManager.Instance.PlayAudio("button", false, true, global::AudioType.Sound);
                 break;
             case AudioType.Button1:
                 break;

@@ -34,7 +34,7 @@ public class UnlockPanel : UIBase
         // Pauses gameplay while the panel is open. Hide either resumes play or hands off to the
         // guide.
         GlobalMgr.Instance.pStopGame = true;
-        ZALTARIOAudioManager.Instance.PlayAudio("Unlock", false, true, AudioType.Sound);
+        SEHAudioManager.Instance.PlayAudio("Unlock", false, true, AudioType.Sound);
         m_fTime = 0;
     }
 

@@ -40,33 +40,17 @@ namespace UnityEngine
 
     #region Time
 
-    /// <summary>Game time: every frame lasts timeScale / 60 seconds.</summary>
+    /// <summary>Game time: every frame lasts 1/60 second.</summary>
     public static class Time
     {
-        private static float m_fTimeScale = 1f;
-        private static float m_fDeltaTime = 1f / 60f;
-
         /// <summary>Game time in seconds, kept in double so waits line up with whole frames.</summary>
         internal static double m_dTime;
 
-        public static float deltaTime => m_fDeltaTime;
+        public static float deltaTime => 1f / 60f;
 
-        public static float time => (float)m_dTime;
+        internal static void BeginFrame() => m_dTime += deltaTime;
 
-        public static float timeScale { get { return m_fTimeScale; } set { m_fTimeScale = value; } }
-
-        internal static void BeginFrame()
-        {
-            m_fDeltaTime = m_fTimeScale / 60f;
-            m_dTime += m_fDeltaTime;
-        }
-
-        internal static void ResetAll()
-        {
-            m_fTimeScale = 1f;
-            m_fDeltaTime = 1f / 60f;
-            m_dTime = 0.0;
-        }
+        internal static void ResetAll() => m_dTime = 0.0;
     }
 
     #endregion
@@ -118,11 +102,7 @@ namespace UnityEngine
 
         public static void SetInt(string _key, int _value) => Values[_key] = _value.ToString(CultureInfo.InvariantCulture);
 
-        public static bool HasKey(string _key) => Values.ContainsKey(_key);
-
         public static void DeleteKey(string _key) => Values.Remove(_key);
-
-        public static void DeleteAll() => Values.Clear();
 
         /// <summary>Writes every pair to the file, creating the folder.</summary>
         public static void Save()
@@ -144,21 +124,18 @@ namespace UnityEngine
     /// <summary>Display settings (only kept).</summary>
     public static class Screen
     {
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+        public static int sleepTimeout { get; set; }
     }
 
     /// <summary>Values for Screen.sleepTimeout.</summary>
     public sealed class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     /// <summary>Writes log lines to standard error.</summary>
     public static class Debug
     {
-        public static void Log(object _message) => Console.Error.WriteLine(_message);
-
         public static void LogWarning(object _message) => Console.Error.WriteLine("Warning: " + _message);
 
         public static void LogError(object _message) => Console.Error.WriteLine("Error: " + _message);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (UnityEngine), with coroutines
-// (Coroutine, YieldInstruction, WaitForSeconds).
+// (Coroutine, WaitForSeconds).
 using System.Collections;
 
 namespace UnityEngine
@@ -66,11 +66,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Base of the values a coroutine can yield to wait.</summary>
-    public class YieldInstruction { }
-
     /// <summary>A running coroutine.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour m_owner;
         internal IEnumerator m_routine;
@@ -81,8 +78,8 @@ namespace UnityEngine
         internal bool m_bDone;
     }
 
-    /// <summary>Suspends a coroutine for the given seconds of scaled game time.</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    /// <summary>Suspends a coroutine for the given seconds of game time.</summary>
+    public sealed class WaitForSeconds
     {
         internal readonly float m_fSeconds;
 

@@ -22,7 +22,7 @@ namespace UnityEngine
         private static readonly List<GameObject> m_lstPending = new List<GameObject>();
 
         private static readonly List<Coroutine> m_lstCoroutines = new List<Coroutine>();
-        private static readonly List<KeyValuePair<Object, double>> m_lstDestroys = new List<KeyValuePair<Object, double>>();
+        private static readonly List<KeyValuePair<GameObject, double>> m_lstDestroys = new List<KeyValuePair<GameObject, double>>();
         /// <summary>Pairs of collider ids overlapping at the last check.</summary>
         private static HashSet<long> m_setPairs = new HashSet<long>();
 
@@ -234,67 +234,47 @@ namespace UnityEngine
 
         #region destroy
 
-        internal static void QueueDestroy(Object _obj, float _delay)
+        internal static void QueueDestroy(GameObject _go, float _delay)
         {
-            m_lstDestroys.Add(new KeyValuePair<Object, double>(_obj, Time.m_dTime + _delay));
+            m_lstDestroys.Add(new KeyValuePair<GameObject, double>(_go, Time.m_dTime + _delay));
         }
 
         /// <summary>Runs the Destroys whose delay is over.</summary>
         private static void RunDestroys()
         {
-            List<Object> lstDue = new List<Object>();
+            List<GameObject> lstDue = new List<GameObject>();
             m_lstDestroys.RemoveAll(pair =>
             {
                 bool bDue = Time.m_dTime + TIME_EPSILON >= pair.Value;
                 if (bDue) { lstDue.Add(pair.Key); }
                 return bDue;
             });
-            foreach (Object obj in lstDue) { DestroyNow(obj); }
+            foreach (GameObject go in lstDue) { DestroyNow(go); }
         }
 
-        /// <summary>
-        /// Destroys at once: a GameObject with its descendants (OnDisable first), a component is
-        /// removed from its object.
-        /// </summary>
-        internal static void DestroyNow(Object _obj)
+        /// <summary>Destroys a GameObject with its descendants at once (OnDisable first).</summary>
+        internal static void DestroyNow(GameObject _go)
         {
-            if (_obj.m_bDestroyed) { return; }
-            if (_obj is GameObject go)
+            if (_go.m_bDestroyed) { return; }
+            List<GameObject> lstTree = new List<GameObject>();
+            CollectTree(_go, lstTree);
+            foreach (GameObject g in lstTree)
             {
-                List<GameObject> lstTree = new List<GameObject>();
-                CollectTree(go, lstTree);
-                foreach (GameObject g in lstTree)
+                foreach (Component comp in g.m_lstComponents.ToArray())
                 {
-                    foreach (Component comp in g.m_lstComponents.ToArray())
-                    {
-                        if (comp is MonoBehaviour mb) { Retire(mb); }
-                    }
-                }
-                Transform parent = go.transform.m_parent;
-                if (!ReferenceEquals(parent, null))
-                {
-                    parent.m_lstChildren.Remove(go.transform);
-                    go.transform.m_parent = null;
-                }
-                foreach (GameObject g in lstTree)
-                {
-                    MarkDestroyed(g);
-                    m_lstObjects.Remove(g);
+                    if (comp is MonoBehaviour mb) { Retire(mb); }
                 }
             }
-            else if (_obj is Transform)
+            Transform parent = _go.transform.m_parent;
+            if (!ReferenceEquals(parent, null))
             {
-                Debug.LogError("Destroying the transform component is not permitted; destroy the GameObject instead");
+                parent.m_lstChildren.Remove(_go.transform);
+                _go.transform.m_parent = null;
             }
-            else if (_obj is Component comp)
+            foreach (GameObject g in lstTree)
             {
-                if (comp is MonoBehaviour mb) { Retire(mb); }
-                comp.m_bDestroyed = true;
-                comp.gameObject.m_lstComponents.Remove(comp);
-            }
-            else
-            {
-                _obj.m_bDestroyed = true;
+                MarkDestroyed(g);
+                m_lstObjects.Remove(g);
             }
         }
 
@@ -314,7 +294,7 @@ namespace UnityEngine
 
         #region physics
 
-        /// <summary>Enabled colliders on active objects, in creation order.</summary>
+        /// <summary>Colliders on active objects, in creation order.</summary>
         internal static List<Collider> LiveColliders()
         {
             List<Collider> lst = new List<Collider>();
@@ -425,8 +405,6 @@ namespace UnityEngine
             m_dicPrefabHandles[_path] = handle;
             return handle;
         }
-
-        internal static void ForgetPrefabHandle(string _path) => m_dicPrefabHandles.Remove(_path);
 
         #endregion
 

@@ -18,11 +18,7 @@ namespace UnityEngine
         public static void RegisterScene(string _name, Action _build) => Engine.m_dicScenes[_name] = _build;
 
         /// <summary>A factory builds one fresh copy; Resources.Load(_path) then gives the prefab.</summary>
-        public static void RegisterPrefab(string _path, Func<GameObject> _build)
-        {
-            Engine.m_dicPrefabs[_path] = _build;
-            Engine.ForgetPrefabHandle(_path);
-        }
+        public static void RegisterPrefab(string _path, Func<GameObject> _build) => Engine.m_dicPrefabs[_path] = _build;
 
         /// <summary>Builds the scene now (lifecycle deferred during the build, then Awake/OnEnable).</summary>
         public static void LoadFirstScene(string _name) => Engine.BuildScene(_name);
@@ -75,7 +71,7 @@ namespace UnityEngine
         /// <summary>
         /// Destroys everything (DontDestroyOnLoad objects too) without calling the game, and forgets
         /// scenes, prefabs, coroutines, tweens, input, trigger pairs, PlayerPrefs in memory and the
-        /// quit flag; Time starts again at timeScale 1.
+        /// quit flag; Time starts again at 0.
         /// </summary>
         public static void Reset() => Engine.ResetAll();
 

@@ -6,29 +6,26 @@ namespace UnityEngine.EventSystems
 {
     #region handlers
 
-    /// <summary>Base of the UI event handler interfaces.</summary>
-    public interface IEventSystemHandler { }
-
     /// <summary>Told when a pointer presses on the element.</summary>
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData _eventData);
     }
 
     /// <summary>Told when the pointer that pressed is released.</summary>
-    public interface IPointerUpHandler : IEventSystemHandler
+    public interface IPointerUpHandler
     {
         void OnPointerUp(PointerEventData _eventData);
     }
 
     /// <summary>Told when a press and release happen on the element.</summary>
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData _eventData);
     }
 
     /// <summary>Told when the pointer leaves the element.</summary>
-    public interface IPointerExitHandler : IEventSystemHandler
+    public interface IPointerExitHandler
     {
         void OnPointerExit(PointerEventData _eventData);
     }

@@ -29,8 +29,6 @@ namespace UnityEngine
 
         #region constructor
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string _name) : this(_name, null) => Engine.Register(this);
 
         /// <summary>With a factory: a prefab handle, outside the scene (no lifecycle, not found by Find).</summary>

@@ -9,7 +9,6 @@ namespace UnityEngine
     /// <summary>Keyboard keys (only those the game reads).</summary>
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
     }
 
@@ -23,7 +22,6 @@ namespace UnityEngine
         private static bool m_bHeldFrame;
         private static bool m_bHeldLastFrame;
         private static bool m_bDown;
-        private static bool m_bUp;
 
         public static Vector3 mousePosition => m_vMouse;
 
@@ -31,15 +29,12 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int _button) => _button == 0 && m_bDown;
 
-        public static bool GetMouseButtonUp(int _button) => _button == 0 && m_bUp;
-
         public static bool GetKeyDown(KeyCode _key) => m_setKeysDown.Contains(_key);
 
         internal static void BeginFrame()
         {
             m_bHeldFrame = m_bHeld;
             m_bDown = m_bHeld && !m_bHeldLastFrame;
-            m_bUp = !m_bHeld && m_bHeldLastFrame;
             m_bHeldLastFrame = m_bHeld;
         }
 
@@ -48,7 +43,7 @@ namespace UnityEngine
         internal static void ResetAll()
         {
             m_vMouse = Vector3.zero;
-            m_bHeld = m_bHeldFrame = m_bHeldLastFrame = m_bDown = m_bUp = false;
+            m_bHeld = m_bHeldFrame = m_bHeldLastFrame = m_bDown = false;
             m_setKeysDown.Clear();
         }
     }

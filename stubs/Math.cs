@@ -35,7 +35,6 @@ namespace UnityEngine
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 back => new Vector3(0f, 0f, -1f);
         public static Vector3 right => new Vector3(1f, 0f, 0f);
-        public static Vector3 left => new Vector3(-1f, 0f, 0f);
 
         public float magnitude => (float)Math.Sqrt((double)x * x + (double)y * y + (double)z * z);
 
@@ -65,9 +64,7 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 _a, Vector3 _b) => new Vector3(_a.x + _b.x, _a.y + _b.y, _a.z + _b.z);
         public static Vector3 operator -(Vector3 _a, Vector3 _b) => new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
-        public static Vector3 operator -(Vector3 _a) => new Vector3(-_a.x, -_a.y, -_a.z);
         public static Vector3 operator *(Vector3 _a, float _d) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
-        public static Vector3 operator *(float _d, Vector3 _a) => new Vector3(_a.x * _d, _a.y * _d, _a.z * _d);
         public static Vector3 operator /(Vector3 _a, float _d) => new Vector3(_a.x / _d, _a.y / _d, _a.z / _d);
     }
 
@@ -117,23 +114,22 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 _euler) => Euler(_euler.x, _euler.y, _euler.z);
 
-        public static Quaternion LookRotation(Vector3 _forward) => LookRotation(_forward, Vector3.up);
-
         /// <summary>
-        /// The rotation whose forward is _forward and whose up is as close to _upwards as possible.
-        /// A zero forward gives identity; a forward along _upwards keeps the right axis at +X.
+        /// The rotation whose forward is _forward and whose up is as close to Vector3.up as possible.
+        /// A zero forward gives identity; a vertical forward keeps the right axis at +X.
         /// </summary>
-        public static Quaternion LookRotation(Vector3 _forward, Vector3 _upwards)
+        public static Quaternion LookRotation(Vector3 _forward)
         {
+            Vector3 vUp = Vector3.up;
             double fx = _forward.x, fy = _forward.y, fz = _forward.z;
             double dLen = Math.Sqrt(fx * fx + fy * fy + fz * fz);
             if (dLen < 1e-6) { return identity; }
             fx /= dLen; fy /= dLen; fz /= dLen;
 
             // right = up x forward
-            double rx = _upwards.y * fz - _upwards.z * fy;
-            double ry = _upwards.z * fx - _upwards.x * fz;
-            double rz = _upwards.x * fy - _upwards.y * fx;
+            double rx = vUp.y * fz - vUp.z * fy;
+            double ry = vUp.z * fx - vUp.x * fz;
+            double rz = vUp.x * fy - vUp.y * fx;
             double dRightLen = Math.Sqrt(rx * rx + ry * ry + rz * rz);
             if (dRightLen < 1e-9)
             {

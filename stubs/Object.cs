@@ -6,7 +6,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Base class of everything the engine owns. A destroyed object still exists as a C# reference
-    /// but compares equal to null and converts to false, as in Unity.
+    /// but compares equal to null, as in Unity.
     /// </summary>
     public class Object
     {
@@ -47,13 +47,9 @@ namespace UnityEngine
             return !(_a == _b);
         }
 
-        public static implicit operator bool(Object _obj) => !IsNull(_obj);
-
         public override bool Equals(object _other) => _other is Object obj ? this == obj : false;
 
         public override int GetHashCode() => m_iId;
-
-        public override string ToString() => name;
 
         #endregion
 
@@ -86,11 +82,12 @@ namespace UnityEngine
             return clone;
         }
 
-        /// <summary>Destroys the object at the end of the frame once _delay seconds of game time have passed.</summary>
+        /// <summary>Destroys the GameObject (the only kind destroyed here) at the end of the frame once _delay seconds of game time have passed.</summary>
         public static void Destroy(Object _obj, float _delay = 0f)
         {
             if (IsNull(_obj)) { return; }
-            Engine.QueueDestroy(_obj, _delay);
+            if (!(_obj is GameObject go)) { throw new ArgumentException("Destroy: only GameObjects can be destroyed here"); }
+            Engine.QueueDestroy(go, _delay);
         }
 
         /// <summary>Keeps the object's hierarchy through scene loads (effective on root objects, as in Unity).</summary>

@@ -14,10 +14,9 @@ namespace UnityEngine
     {
         public Vector3 size = Vector3.one;
         public bool isTrigger;
-        public bool enabled = true;
 
-        /// <summary>Enabled and on an active object: takes part in raycasts and trigger checks.</summary>
-        internal bool IsLive() => enabled && !m_bDestroyed && m_gameObject.activeInHierarchy;
+        /// <summary>On an active object: takes part in raycasts and trigger checks.</summary>
+        internal bool IsLive() => !m_bDestroyed && m_gameObject.activeInHierarchy;
     }
 
     /// <summary>A box collider (the only shape here).</summary>
@@ -35,7 +34,7 @@ namespace UnityEngine
     /// <summary>Exists for the scripts' OnControllerColliderHit; never sent here.</summary>
     public class ControllerColliderHit
     {
-        public GameObject gameObject { get; internal set; }
+        public GameObject gameObject { get; }
     }
 
     #endregion
@@ -178,28 +177,16 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>The project's layer names: 0 Default, 8 AI, 9 Player, 10 Wall, 11 End, 12 Border, 13 HandAtk.</summary>
+    /// <summary>The project's layers the game looks up by name: 8 AI, 9 Player, 10 Wall, 13 HandAtk.</summary>
     public struct LayerMask
     {
         private static readonly Dictionary<string, int> m_dicLayers = new Dictionary<string, int>
         {
-            { "Default", 0 }, { "AI", 8 }, { "Player", 9 }, { "Wall", 10 }, { "End", 11 }, { "Border", 12 }, { "HandAtk", 13 },
+            { "AI", 8 }, { "Player", 9 }, { "Wall", 10 }, { "HandAtk", 13 },
         };
 
-        /// <summary>The layer's number, or -1 for an unknown name.</summary>
-        public static int NameToLayer(string _layerName) => m_dicLayers.TryGetValue(_layerName, out int iLayer) ? iLayer : -1;
-
-        /// <summary>A bit mask of the named layers (unknown names are left out).</summary>
-        public static int GetMask(params string[] _layerNames)
-        {
-            int iMask = 0;
-            foreach (string strName in _layerNames)
-            {
-                int iLayer = NameToLayer(strName);
-                if (iLayer >= 0) { iMask |= 1 << iLayer; }
-            }
-            return iMask;
-        }
+        /// <summary>The bit mask of the named layer (0 for an unknown name).</summary>
+        public static int GetMask(string _layerName) => m_dicLayers.TryGetValue(_layerName, out int iLayer) ? 1 << iLayer : 0;
     }
 
     #endregion

@@ -6,8 +6,8 @@ namespace UnityEngine
     #region Resources
 
     /// <summary>
-    /// Loads what EngineHost registered: a path's prefab handle. An unregistered Texture2D or
-    /// AudioClip gives a blank one named after the path (missing art); anything else is null.
+    /// Loads what EngineHost registered: a path's prefab handle. Load&lt;T&gt; gives a blank Texture2D
+    /// or AudioClip named after the path (missing art); anything else is null.
     /// </summary>
     public static class Resources
     {
@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public static T Load<T>(string _path) where T : Object
         {
-            if (Load(_path) is T asset) { return asset; }
             if (typeof(T) == typeof(Texture2D)) { return new Texture2D { name = _path } as T; }
             if (typeof(T) == typeof(AudioClip)) { return new AudioClip(_path, 1f) as T; }
             return null;
@@ -30,7 +29,7 @@ namespace UnityEngine
     #region async operations
 
     /// <summary>Something loading in the background; isDone once finished.</summary>
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
     }

@@ -6,16 +6,7 @@ using UnityEngine;
 /// <summary>The game's bridge to the phone: ads and quitting.</summary>
 public class SystemCaller
 {
-    private static SystemCaller m_instance;
-
-    public static SystemCaller Instance
-    {
-        get
-        {
-            if (m_instance == null) { m_instance = new SystemCaller(); }
-            return m_instance;
-        }
-    }
+    public static SystemCaller Instance { get; } = new SystemCaller();
 
     #region ads
 

@@ -23,17 +23,15 @@ namespace UnityEngine
 
         #region hierarchy
 
-        public Transform parent { get { return m_parent; } set { SetParent(value); } }
-
         public int childCount => m_lstChildren.Count;
 
         public Transform GetChild(int _index) => m_lstChildren[_index];
 
         /// <summary>
-        /// Moves under _parent as its last child (null makes it a root). With _worldPositionStays the
-        /// world position, rotation and scale are kept; otherwise the local values are.
+        /// Moves under _parent as its last child (null makes it a root), keeping the world position,
+        /// rotation and scale.
         /// </summary>
-        public void SetParent(Transform _parent, bool _worldPositionStays = true)
+        public void SetParent(Transform _parent)
         {
             if (ReferenceEquals(_parent, m_parent)) { return; }
             Vector3 vPos = position;
@@ -44,13 +42,10 @@ namespace UnityEngine
             m_parent = _parent;
             if (!ReferenceEquals(_parent, null)) { _parent.m_lstChildren.Add(this); }
 
-            if (_worldPositionStays)
-            {
-                position = vPos;
-                rotation = qRot;
-                Vector3 vParentScale = ReferenceEquals(_parent, null) ? Vector3.one : _parent.lossyScale;
-                m_vLocalScale = new Vector3(Div(vScale.x, vParentScale.x), Div(vScale.y, vParentScale.y), Div(vScale.z, vParentScale.z));
-            }
+            position = vPos;
+            rotation = qRot;
+            Vector3 vParentScale = ReferenceEquals(_parent, null) ? Vector3.one : _parent.lossyScale;
+            m_vLocalScale = new Vector3(Div(vScale.x, vParentScale.x), Div(vScale.y, vParentScale.y), Div(vScale.z, vParentScale.z));
             Engine.SyncTree(m_gameObject);
         }
 
@@ -81,14 +76,10 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return m_vLocalPosition; } set { m_vLocalPosition = value; } }
 
-        public Quaternion localRotation { get { return m_qLocalRotation; } set { m_qLocalRotation = value.Normalized(); } }
-
-        public Vector3 localEulerAngles { get { return m_qLocalRotation.eulerAngles; } set { m_qLocalRotation = Quaternion.Euler(value); } }
-
         public Vector3 localScale { get { return m_vLocalScale; } set { m_vLocalScale = value; } }
 
         /// <summary>Turns by the given Euler angles in local space.</summary>
-        public void Rotate(Vector3 _eulers) => localRotation = m_qLocalRotation * Quaternion.Euler(_eulers);
+        public void Rotate(Vector3 _eulers) => m_qLocalRotation = (m_qLocalRotation * Quaternion.Euler(_eulers)).Normalized();
 
         #endregion
 
@@ -103,7 +94,7 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return ReferenceEquals(m_parent, null) ? m_qLocalRotation : m_parent.rotation * m_qLocalRotation; }
-            set { localRotation = ReferenceEquals(m_parent, null) ? value : m_parent.rotation.Inverse() * value; }
+            set { m_qLocalRotation = (ReferenceEquals(m_parent, null) ? value : m_parent.rotation.Inverse() * value).Normalized(); }
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
@@ -136,8 +127,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector3 anchoredPosition3D { get { return localPosition; } set { localPosition = value; } }
-
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 
         public Vector2 sizeDelta { get; set; }
     }

@@ -1,24 +1,18 @@
 // Stand-in for Unity's UI types: Text, Image, RawImage and their Graphic base (UnityEngine.UI), and
-// Canvas, Material, Texture, Texture2D, ICanvasRaycastFilter and RectTransformUtility (UnityEngine).
+// Canvas, Material, Texture2D, ICanvasRaycastFilter and RectTransformUtility (UnityEngine).
 // Nothing is drawn; RectTransformUtility works in 2D without projection.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     #region rendering assets
 
-    /// <summary>Base of image assets.</summary>
-    public class Texture : Object { }
-
     /// <summary>An image asset (blank here: only its name).</summary>
-    public class Texture2D : Texture { }
+    public class Texture2D : Object { }
 
-    /// <summary>Keeps the shader values set on it.</summary>
+    /// <summary>Draws nothing; shader values are accepted and forgotten.</summary>
     public class Material : Object
     {
-        private readonly Dictionary<string, Vector4> m_dicVectors = new Dictionary<string, Vector4>();
-
-        public void SetVector(string _name, Vector4 _value) => m_dicVectors[_name] = _value;
+        public void SetVector(string _name, Vector4 _value) { }
     }
 
     #endregion
@@ -65,7 +59,7 @@ namespace UnityEngine.UI
     {
         public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
         public bool raycastTarget { get; set; } = true;
-        public Material material { get; set; } = new Material();
+        public Material material { get; } = new Material();
     }
 
     /// <summary>A UI label.</summary>
@@ -84,6 +78,6 @@ namespace UnityEngine.UI
     /// <summary>A UI element showing a texture.</summary>
     public class RawImage : Graphic
     {
-        public Texture texture { get; set; }
+        public Texture2D texture { get; set; }
     }
 }

@@ -15,6 +15,7 @@ public class StartTests
         Assert.Contains("money=500 diamond=0 grading=0 exp=0 unlock=1 guide=0 guideFinish=1", strShow);
         Assert.Contains("panel GamePanel: BtnBuy/Text=$100", strShow);
         Assert.Contains("panel GuidePanel: Text=点击快捷购买机甲", strShow);
+        Assert.True(SEHAudioManager.Instance.IsAudioPlaying("BGM"));
     }
 
     [Fact]

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -36,7 +35,7 @@ public class FighterTests
     {
         CommandRunner game = TestGame.StartPlayed("pMoney=100000\npUnlockPlaneLevel=8\nAwaitPos=8,8\n");
         Assert.Contains("BtnBuy/Text=$3.0a", game.Run("show"));
-        StartTests.Drag(game, -6, -7, -3, -7);
+        TestGame.Drag(game, -6, -7, -3, -7);
         game.Run("wait 4");
         Assert.Equal(9, PlayerData.Instance.pUnlockPlaneLevel);
 
@@ -54,15 +53,15 @@ public class FighterTests
     public void DragSnapsSwapsAndMergesIntoANewLevel()
     {
         CommandRunner game = TestGame.StartPlayed("AwaitPos=1,1\nAtkPos=0,2\n");
-        StartTests.Drag(game, -6, -7, 3, -10);
+        TestGame.Drag(game, -6, -7, 3, -10);
         game.Run("wait 1");
         Assert.Contains("attack=-,L2,-,-,- await=-,L1,-,-,-,-,-,-,L1,-", game.Run("show"));
 
-        StartTests.Drag(game, 3, -10, -3, -3);
+        TestGame.Drag(game, 3, -10, -3, -3);
         game.Run("wait 1");
         Assert.Contains("attack=-,L1,-,-,- await=-,L1,-,-,-,-,-,-,L2,-", game.Run("show"));
 
-        StartTests.Drag(game, -3, -3, -3, -7);
+        TestGame.Drag(game, -3, -3, -3, -7);
         game.Run("wait 1");
         string strShow = game.Run("show");
         Assert.Contains("attack=-,-,-,-,- await=-,L2,-,-,-,-,-,-,L2,-", strShow);
@@ -74,7 +73,7 @@ public class FighterTests
     public void RecycledFighterIsSold()
     {
         CommandRunner game = TestGame.StartPlayed("AwaitPos=2\n");
-        StartTests.Drag(game, -6, -7, 0, -14);
+        TestGame.Drag(game, -6, -7, 0, -14);
         game.Run("wait 1");
         Assert.Contains("panel RecyclePanel: BG1/TextMoney=$1.5a", game.Run("show"));
 

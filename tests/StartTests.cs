@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,11 +27,11 @@ public class StartTests
         game.Run("wait 1");
         Assert.Contains("Text=同等级的机甲可合成", game.Run("show"));
 
-        Drag(game, -6, -7, -3, -7);
+        TestGame.Drag(game, -6, -7, -3, -7);
         game.Run("wait 4");
         Assert.Contains("Text=拖动机甲到战斗区域", game.Run("show"));
 
-        Drag(game, -3, -7, -3, -3);
+        TestGame.Drag(game, -3, -7, -3, -3);
         game.Run("wait 1");
         Assert.Equal(3, PlayerData.Instance.pGuide);
         Assert.False(GlobalMgr.Instance.pStopGame);
@@ -60,7 +59,7 @@ public class StartTests
     public void FightersAreSavedOnFocusLossAndQuitAndRestored()
     {
         CommandRunner game = TestGame.StartPlayed("AwaitPos=1,2\n");
-        Drag(game, -3, -7, 3, -3);
+        TestGame.Drag(game, -3, -7, 3, -3);
         game.Run("wait 1");
         game.Run("focus off");
         Assert.Contains("AtkPos=0,0,0,2", System.IO.File.ReadAllText(TestGame.SaveFile));
@@ -166,15 +165,5 @@ public class StartTests
 
         Assert.True(game.pIsQuit);
         Assert.Contains("AwaitPos=3", System.IO.File.ReadAllText(TestGame.SaveFile));
-    }
-
-    /// <summary>
-    /// A finger drag on the world from (x0, z0) to (x1, z1).
-    /// </summary>
-    public static void Drag(CommandRunner _game, float _x0, float _z0, float _x1, float _z1)
-    {
-        _game.Run("press " + _x0 + " " + _z0);
-        _game.Run("move " + _x1 + " " + _z1);
-        _game.Run("release");
     }
 }

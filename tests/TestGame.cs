@@ -69,4 +69,14 @@ public static class TestGame
     {
         get { return Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "PlayerPrefs.txt"); }
     }
+
+    /// <summary>
+    /// A finger drag on the world from (x0, z0) to (x1, z1).
+    /// </summary>
+    public static void Drag(CommandRunner _game, float _x0, float _z0, float _x1, float _z1)
+    {
+        _game.Run("press " + _x0 + " " + _z0);
+        _game.Run("move " + _x1 + " " + _z1);
+        _game.Run("release");
+    }
 }

@@ -123,12 +123,12 @@ public class FighterTests
     public void UfoWeakensTheFightersUntilTappedDown()
     {
         CommandRunner game = TestGame.StartPlayed("pGuideUFO=1\nAtkPos=0,0,1\n");
-        for (int i = 0; i < 190 && !game.Run("show").Contains("ufo=yes"); i++)
+        for (int i = 0; i < 190 && !GlobalMgr.Instance.pSubAttack; i++)
         {
             game.Run("wait 1");
         }
         string strShow = game.Run("show");
-        Assert.Contains("subAttack=True", strShow);
+        Assert.Contains("ufo=yes", strShow);
         Assert.Contains("panel GuidePanel: Text=飞行物会造成机甲战斗力下降！连续点击破坏飞行物！", strShow);
         game.Run("click GuidePanel/GuideUFO");
         Assert.Equal(0, PlayerData.Instance.pGuideUFO);

@@ -110,7 +110,9 @@ public class SceneCreatePlayer : MonoBehaviour
 		Ray ray = m_camera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
 
-		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, float.MaxValue, LayerMask.GetMask("Player")))
+		// A merging fighter belongs to its merge animation until it is destroyed: it is not picked up.
+		if (Input.GetMouseButtonDown(0) && Physics.Raycast(ray, out hit, float.MaxValue, LayerMask.GetMask("Player"))
+			&& hit.transform.GetComponent<PlayerCompound>().GetStatus() != PlayerCompound.Status.Compound)
 		{
 			m_dragPlayer = hit.transform.GetComponent<PlayerCompound>();
 			m_dragPlayer.OnDragStart();

@@ -62,11 +62,16 @@ public class FighterTests
         Assert.Contains("attack=-,L1,-,-,- await=-,L1,-,-,-,-,-,-,L2,-", game.Run("show"));
 
         TestGame.Drag(game, -3, -3, -3, -7);
+        // A press on a merging fighter picks nothing up: it cannot be recycled out of the merge.
+        TestGame.Drag(game, -3, -7, 0, -14);
         game.Run("wait 1");
         string strShow = game.Run("show");
+        Assert.DoesNotContain("RecyclePanel", strShow);
         Assert.Contains("attack=-,-,-,-,- await=-,L2,-,-,-,-,-,-,L2,-", strShow);
         Assert.Contains("panel UnlockPanel: NameText=等级2", strShow);
         Assert.Equal(2, PlayerData.Instance.pUnlockPlaneLevel);
+        game.Run("focus off");
+        Assert.Contains("AwaitPos=0,2,0,0,0,0,0,0,2", System.IO.File.ReadAllText(TestGame.SaveFile));
     }
 
     [Fact]

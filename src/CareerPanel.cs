@@ -265,8 +265,7 @@ public class CareerPanel : UIBase
             m_textGrading.text = GlobalMgr.Instance.GradingGetName();
         }
 
-        // From rank 11 on, neither upgrade button is touched, so they keep whatever state they had
-        // at rank 10.
+        // Rank 11 is the last: from there on both upgrade buttons are hidden.
         if (PlayerData.Instance.pGrading < 11)
         {
             if (GlobalMgr.Instance.EnoughExp())
@@ -281,6 +280,11 @@ public class CareerPanel : UIBase
                 m_btnUp.gameObject.SetActive(false);
             }
 
+        }
+        else
+        {
+            m_btnUpgrade.gameObject.SetActive(false);
+            m_btnUp.gameObject.SetActive(false);
         }
         
         // Runs only when ad buttons are enabled, so rank 0 never shows the demote button.

@@ -161,7 +161,7 @@ public class Formula
         {
             iMoney /= 1000;            
             // This divides until the value is at most 1000. It always divides at least once, so
-            // 1,234,567 becomes 1234.567.
+            // 1,234,567 becomes 1.234567, read with the unit code that SceneUI adds ("1,234b").
             if (iMoney <= 1000)
             {
                 break;

@@ -399,7 +399,9 @@ public class GamePanel: UIBase
             iLevel = 1;
         }
 
-        if (m_bRefreshBuyMoney)
+        // A merge that unlocks a higher buy level refreshes the price too, so a purchase is charged
+        // for the robot it creates.
+        if (m_bRefreshBuyMoney || m_iBuyLevel != iLevel)
         {
             // A changed buy level resets the purchase count, so the price restarts from that
             // level's base cost.

@@ -74,6 +74,7 @@ public class GuidePanel : UIBase, ICanvasRaycastFilter
         m_handImageGetMoney.SetActive(false);
         // Resets per-step state, since each SetGuide only turns on its own pieces.
         m_rawImage.raycastTarget = true;
+        m_penetrateObj = null;
         m_btnGuide6.gameObject.SetActive(false);
         m_btnGuideUFO.gameObject.SetActive(false);
     }

@@ -51,11 +51,11 @@ public class IceBall : MonoBehaviour
 				float f1 = 360 - transform.eulerAngles.y;
 				float f2 = 180 - transform.eulerAngles.y;
 
-				if (m_dirObj.transform.eulerAngles.y == 90)
+				if (Mathf.RoundToInt(m_dirObj.transform.eulerAngles.y) == 90)
 				{
 					transform.rotation = Quaternion.Euler(0, f1, 0);
 				}
-				else if (m_dirObj.transform.eulerAngles.y > 180)
+				else if (Mathf.RoundToInt(m_dirObj.transform.eulerAngles.y) > 180)
 				{
 					transform.rotation = Quaternion.Euler(0, f1, 0);
 				}

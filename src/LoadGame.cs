@@ -51,8 +51,9 @@ public class LoadGame : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            // Escape is ignored while the loading screen is up.
-            if (m_loadingPanel.gameObject.activeSelf)
+            // Escape is ignored while the loading screen is up, and by later copies, which hold no
+            // panel.
+            if (m_loadingPanel == null || m_loadingPanel.gameObject.activeSelf)
             {
                 return;
             }

@@ -137,11 +137,11 @@ public class PlayerBullet : MonoBehaviour
 
 				// Yaw 90 or above 180 gives 360 - y, otherwise 180 - y. Only the first hit is
 				// used, then the method returns.
-				if (m_dirObj.transform.eulerAngles.y == 90)
+				if (Mathf.RoundToInt(m_dirObj.transform.eulerAngles.y) == 90)
 				{
 					transform.rotation = Quaternion.Euler(0, f1, 0);
 				}
-				else if (m_dirObj.transform.eulerAngles.y > 180)
+				else if (Mathf.RoundToInt(m_dirObj.transform.eulerAngles.y) > 180)
 				{
 					transform.rotation = Quaternion.Euler(0, f1, 0);
 				}

@@ -78,7 +78,8 @@ public class PlayerCompound : MonoBehaviour
 
 		m_initPos = _initPos;
 		m_iCurPosID = _posID;
-		m_bSubAttack = GlobalMgr.Instance.pSubAttack;
+		// Starts clear, so Update shows the debuff effect of a debuff that is already on.
+		m_bSubAttack = false;
 	}
 
 	#endregion

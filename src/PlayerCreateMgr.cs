@@ -431,6 +431,8 @@ public class PlayerCreateMgr
                     {
                         int level = m_lstPlayerObj[i].GetLevel();
                         int posID = m_lstPlayerObj[i].GetPosID();
+                        // Held by reference: a merge that ends during the wait below shifts the list.
+                        PlayerCompound hitPlayer = m_lstPlayerObj[i];
                         if (m_lstPlayerObj[i].GetStatus() == PlayerCompound.Status.Attack)
                         {
                             if (level == _player.GetLevel())
@@ -446,7 +448,7 @@ public class PlayerCreateMgr
                                     m_lstAttackExist[_player.GetPosID()] = 0;
                                     m_lstAttackExist[posID] = 1;
                                     yield return new WaitForSeconds(0.5f);//等待飞机合成的动画播放完毕
-                                    DestoryPlayer(m_lstPlayerObj[i]);
+                                    DestoryPlayer(hitPlayer);
                                     DestoryPlayer(_player);
                                     CreatePlayerAttack(posID, level + 1);
                                     NewLevelUnlock(level + 1);
@@ -479,7 +481,7 @@ public class PlayerCreateMgr
                                     m_lstAttackExist[_player.GetPosID()] = 0;
                                     m_lstAwaitExist[posID] = 1;
                                     yield return new WaitForSeconds(0.5f);//等待飞机合成的动画播放完毕
-                                    DestoryPlayer(m_lstPlayerObj[i]);
+                                    DestoryPlayer(hitPlayer);
                                     DestoryPlayer(_player);
                                     CreatePlayerAwait(posID, level + 1);
                                     NewLevelUnlock(level + 1);
@@ -515,6 +517,8 @@ public class PlayerCreateMgr
                     if (fDis <= fMinDis)
                     {
                         int posID = m_lstPlayerObj[i].GetPosID();
+                        // Held by reference: a merge that ends during the wait below shifts the list.
+                        PlayerCompound hitPlayer = m_lstPlayerObj[i];
                         int level = m_lstPlayerObj[i].GetLevel();
                         if (m_lstPlayerObj[i].GetStatus() == PlayerCompound.Status.Attack)
                         {
@@ -528,7 +532,7 @@ public class PlayerCreateMgr
                                     m_lstAwaitExist[_player.GetPosID()] = 0;
                                     m_lstAttackExist[posID] = 1;
                                     yield return new WaitForSeconds(0.5f);//等待飞机合成的动画播放完毕
-                                    DestoryPlayer(m_lstPlayerObj[i]);
+                                    DestoryPlayer(hitPlayer);
                                     DestoryPlayer(_player);
                                     CreatePlayerAttack(posID, level + 1);
                                     NewLevelUnlock(level + 1);
@@ -559,7 +563,7 @@ public class PlayerCreateMgr
                                     m_lstAwaitExist[_player.GetPosID()] = 0;
                                     m_lstAwaitExist[posID] = 1;
                                     yield return new WaitForSeconds(0.5f);//等待飞机合成的动画播放完毕
-                                    DestoryPlayer(m_lstPlayerObj[i]);
+                                    DestoryPlayer(hitPlayer);
                                     DestoryPlayer(_player);
                                     CreatePlayerAwait(posID, level + 1);
                                     NewLevelUnlock(level + 1);

@@ -281,6 +281,8 @@ namespace UnityEngine
     {
         public static float Max(float _a, float _b) => _a > _b ? _a : _b;
 
+        public static int RoundToInt(float _f) => (int)Math.Round(_f);
+
         internal static float Clamp01(float _value) => _value < 0f ? 0f : (_value > 1f ? 1f : _value);
     }
 

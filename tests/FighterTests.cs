@@ -38,15 +38,28 @@ public class FighterTests
         TestGame.Drag(game, -6, -7, -3, -7);
         game.Run("wait 4");
         Assert.Equal(9, PlayerData.Instance.pUnlockPlaneLevel);
+        Assert.Contains("BtnBuy/Text=$9.3a", game.Run("show"));
+        long lMoney = PlayerData.Instance.pMoney;
 
         game.Run("click GamePanel/BtnBuy");
         game.Run("wait 1");
 
         string strShow = game.Run("show");
         Assert.Contains("await=L3,L9,", strShow);
-        Assert.Contains("BtnBuy/Text=$9.3a", strShow);
+        Assert.Equal(lMoney - 9300, PlayerData.Instance.pMoney);
+        Assert.Contains("BtnBuy/Text=$10.1a", strShow);
         RawImage image = UIManage.Instance.GetPanel("GamePanel").transform.Find("BtnBuy/MechaImage").GetComponent<RawImage>();
         Assert.Equal("UIImage/feiji3", image.texture.name);
+    }
+
+    [Fact]
+    public void TwoMergesInOneHalfSecondKeepBothNewFighters()
+    {
+        CommandRunner game = TestGame.StartPlayed("AwaitPos=1,1,1,1\n");
+        TestGame.Drag(game, -3, -7, -6, -7);
+        TestGame.Drag(game, 3, -7, 0, -7);
+        game.Run("wait 2");
+        Assert.Contains("await=L2,-,L2,-,", game.Run("show"));
     }
 
     [Fact]

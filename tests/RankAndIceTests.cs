@@ -33,6 +33,15 @@ public class RankAndIceTests
         game.Run("click CareerPanel/BG1/BtnIcon");
         game.Run("click CareerPanel/UpLevelSureParent/BG/BtnDown");
         Assert.Equal(1, PlayerData.Instance.pGrading);
+
+        // Rank 11 is the last: its upgrade button is gone.
+        PlayerData.Instance.pGrading = 10;
+        GlobalMgr.Instance.AddExp(102400);
+        game.Run("wait 0.1");
+        game.Run("click CareerPanel/BG1/BtnUpgrade");
+        game.Run("wait 0.1");
+        Assert.Contains("BtnUpgrade is not showing", game.Run("click CareerPanel/BG1/BtnUpgrade"));
+        Assert.Equal(11, PlayerData.Instance.pGrading);
     }
 
     [Fact]

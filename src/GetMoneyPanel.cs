@@ -125,6 +125,6 @@ public class GetMoneyPanel: UIBase
     private void Update()
     {
         // Ratio of stored to capped income; a zero cap gives infinity or NaN here.
-        m_progressImage.fillAmount = (float)((double)PlayerData.Instance.pSaveGetMoney / (double)m_lMaxMoney);
+        m_progressImage.fillAmount = (float)((double)PlayerData.Instance.pSaveGetMoney / m_lMaxMoney);
     }
 }

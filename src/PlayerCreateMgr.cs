@@ -226,12 +226,7 @@ public class PlayerCreateMgr
     {
         while (true)
         {
-            bool bUpdate = false;
-            if (GlobalMgr.Instance.pAutoCompound == true)
-            {
-                bUpdate = true;
-            }
-            if (bUpdate == true && m_lstPlayerObj.Count > 1)
+            if (GlobalMgr.Instance.pAutoCompound == true && m_lstPlayerObj.Count > 1)
             {
                 switch (m_autoCompoundStatus)
                 {
@@ -640,19 +635,18 @@ public class PlayerCreateMgr
     /// </summary>
     public long[] GetTotalAtkAndMaxAtk()
     {
-        long lfAtk = 0;
+        long lTotalAtk = 0;
         long lMaxAtk = 0;
         for (int i = 0; i < m_lstPlayerObj.Count; i++)
         {
             long lNum = m_lstPlayerObj[i].GetAtk();
-            lfAtk += lNum;
+            lTotalAtk += lNum;
             if (lNum > lMaxAtk)
             {
                 lMaxAtk = lNum;
             }
         }
-        long[] arrValues = new long[2] { lfAtk, lMaxAtk };
-        return arrValues;
+        return new long[2] { lTotalAtk, lMaxAtk };
     }
 
     public void SetHandAtkData(bool _b, Vector3 _pos)

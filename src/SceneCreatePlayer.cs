@@ -79,16 +79,9 @@ public class SceneCreatePlayer : MonoBehaviour
 			hits = Physics.RaycastAll(ray, float.MaxValue, LayerMask.GetMask("HandAtk"));
 		}
 
-        bool b = true;
-
-        if (hits != null && hits.Length > 0)
-        {
-			b = false;
-        }
-
         // The hand-aim data is rewritten every frame, so aiming stops as soon as the mouse button
         // is released or leaves the HandAtk area.
-        if (!b)
+        if (hits != null && hits.Length > 0)
         {
 			PlayerCreateMgr.Instance.SetHandAtkData(true, hits[0].point);
 		}

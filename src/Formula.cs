@@ -11,12 +11,12 @@ public class Formula
     {
         // The result is held as a double, but the arithmetic runs in float, so large levels lose
         // precision before the final truncation to long.
-        double iResult = 0;
+        double dResult = 0;
 
         int iPow = _level;
         if (_level == 0)
         {
-            iResult = _defaultVal;
+            dResult = _defaultVal;
         }
         else
         {
@@ -26,11 +26,11 @@ public class Formula
             {
                 _defaultVal = _defaultVal * _addVal1 + _addVal2;
             }
-            iResult = _defaultVal * _addVal1 + _addVal2;
+            dResult = _defaultVal * _addVal1 + _addVal2;
         }
 
         // The cast truncates toward zero, so 43.9 becomes 43.
-        return (long)iResult;
+        return (long)dResult;
     }
 
     /// <summary>
@@ -156,19 +156,19 @@ public class Formula
 
         // The value is held as a float, so about seven significant digits survive. Larger amounts
         // lose their low digits.
-        float iMoney = _money;
+        float fMoney = _money;
         while (true)
         {
-            iMoney /= 1000;            
+            fMoney /= 1000;            
             // This divides until the value is at most 1000. It always divides at least once, so
             // 1,234,567 becomes 1.234567, read with the unit code that SceneUI adds ("1,234b").
-            if (iMoney <= 1000)
+            if (fMoney <= 1000)
             {
                 break;
             }
         }
 
-        string str = iMoney.ToString();
+        string str = fMoney.ToString();
         // The decimal point becomes the group separator. Only this one group after it is kept or
         // padded.
         str = str.Replace('.', ',');

@@ -423,12 +423,12 @@ public class GamePanel: UIBase
                 // Higher levels start from 1500 scaled by 3.1 per step above level 2 (levels 2 and
                 // 3 both give step 0 or above), then add a count-based surcharge grown by 1.17
                 // from that base.
-                int _iLevel = iLevel - 2;
-                if (_iLevel <= 0)
+                int iStep = iLevel - 2;
+                if (iStep <= 0)
                 {
-                    _iLevel = 0;
+                    iStep = 0;
                 }
-                m_lBuyMoney = Formula.Calculate(_iLevel, 1500f, 3.1f, 0);
+                m_lBuyMoney = Formula.Calculate(iStep, 1500f, 3.1f, 0);
                 m_lBuyMoney += Formula.Calculate(PlayerData.Instance.pBuyPlaneCount, m_lBuyMoney, 1.17f, 0);
             }
 
@@ -469,13 +469,13 @@ public class GamePanel: UIBase
             }
         }
 
-        object[] _data = PlayerCreateMgr.Instance.GetHandAtkData();
+        object[] atkData = PlayerCreateMgr.Instance.GetHandAtkData();
         // Element 0 is a bool for whether hand aim is active and element 1 the world position of
         // the aim; the aim ring also hides while the game is stopped.
-        if ((bool)_data[0]&&!GlobalMgr.Instance.pStopGame)
+        if ((bool)atkData[0]&&!GlobalMgr.Instance.pStopGame)
         {
             m_aimImageRT.gameObject.SetActive(true);
-            m_aimImageRT.anchoredPosition3D = WorldToUIPos((Vector3)_data[1]);
+            m_aimImageRT.anchoredPosition3D = WorldToUIPos((Vector3)atkData[1]);
             m_aimImageRT.Rotate(Vector3.forward * 130f * Time.deltaTime);
         }
         else

@@ -57,11 +57,11 @@ public class PlayerBullet : MonoBehaviour
 		// plane.
 		transform.eulerAngles = new Vector3(0, r.y, 0);
 
-		float f = m_fSpeed;
+		float fSpeed = m_fSpeed;
 
 		if (GlobalMgr.Instance.pFireRate)
         {
-			f = f * 1.5f;
+			fSpeed = fSpeed * 1.5f;
 			m_addSpeedEff.SetActive(true);
 		}
         else
@@ -69,7 +69,7 @@ public class PlayerBullet : MonoBehaviour
 			m_addSpeedEff.SetActive(false);
 		}
 
-		Vector3 move = transform.rotation * new Vector3(0, 0, f * Time.deltaTime);
+		Vector3 move = transform.rotation * new Vector3(0, 0, fSpeed * Time.deltaTime);
 		m_characterController.Move(move);
 
 		transform.position = new Vector3(transform.position.x, 0.5f, transform.position.z);
@@ -165,14 +165,14 @@ public class PlayerBullet : MonoBehaviour
     public void SetModel(int _level)
     {
 		// Models repeat every 5 levels; for example, levels 1 and 6 both use index 0.
-		int n = (_level - 1) % 5;
+		int iModel = (_level - 1) % 5;
 
 		for (int i = 0; i < m_lstModels.Count; i++)
         {
 			m_lstModels[i].SetActive(false);
         }
 
-		m_lstModels[n].SetActive(true);
+		m_lstModels[iModel].SetActive(true);
 
 		// The lifetime timer is reset here, so a reused bullet gets its full 10 seconds again.
 		m_fTime = 0;

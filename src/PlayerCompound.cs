@@ -197,14 +197,14 @@ public class PlayerCompound : MonoBehaviour
 
 						// 发射子弹逻辑
 						// 子弹无限
-						float f = Formula.Calculate(m_iCurLevel - 1, 1000f, 1, -12);
+						float fAtkTime = Formula.Calculate(m_iCurLevel - 1, 1000f, 1, -12);
 						// Turns the level-based value from milliseconds into seconds between
 						// shots.
-						f = f / 1000f;
+						fAtkTime = fAtkTime / 1000f;
 
 						m_fCurAtkSpeed += Time.deltaTime;
 
-						if (m_fCurAtkSpeed >= f)
+						if (m_fCurAtkSpeed >= fAtkTime)
 						{
 							long atkValue = m_lAtk;
 							if (GlobalMgr.Instance.pSubAttack)
@@ -242,9 +242,9 @@ public class PlayerCompound : MonoBehaviour
 						}
 						else
 						{
-							Vector3 _dir = (m_moveTargetPos - transform.position).normalized;
+							Vector3 dir = (m_moveTargetPos - transform.position).normalized;
 
-							transform.position += _dir * 20f * Time.deltaTime;
+							transform.position += dir * 20f * Time.deltaTime;
 						}
 					}
 				}

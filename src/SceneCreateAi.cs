@@ -80,9 +80,9 @@ public class SceneCreateAi : MonoBehaviour
 
 		// Random.Range with int bounds excludes the upper bound, so 1 to 3 lanes are removed; this
 		// needs at least 3 spawn points.
-		int v = Random.Range(1, 4);
+		int iVacancyCount = Random.Range(1, 4);
 
-		for (int i = 0; i < v; i++)
+		for (int i = 0; i < iVacancyCount; i++)
         {
 			m_lstCreateTrans.RemoveAt(Random.Range(0, m_lstCreateTrans.Count));
 		}
